@@ -212,6 +212,12 @@ public class HKAgeGate : MonoBehaviour {
         if (firsttime && Application.loadedLevelName == "titleScreen") {
             clickGoogle.OnCallGoogle();
         }
+        // A birthday not yet reached this year lowers the age by one: with the current month 3, a
+        // birth month of 7 and years 13 apart, differenceMonth is -4 and the age becomes 12,
+        // for the layout below as for what is stored.
+        if (differenceMonth < 0){
+            differceYear = differceYear-1;
+        }
         if (moreApps) {
             Debug.LogError("on 2.....");
             moreApps.SetActive(true);
@@ -242,12 +248,6 @@ public class HKAgeGate : MonoBehaviour {
 
         PlayerPrefs.SetInt ("AgeGate", 1);
         PlayerPrefs.SetInt ("Never", 1);
-        // A birthday not yet reached this year lowers the age by one: with the current month 3, a
-        // birth month of 7 and years 13 apart, differenceMonth is -4 and the stored age becomes
-        // 12.
-        if (differenceMonth < 0){
-            differceYear = differceYear-1;
-        }
         if (Application.loadedLevelName == "titleScreen"){
             // Age is saved only on the title screen. On other scenes the pick affects this visit
             // only.

@@ -1,14 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds the objects that the title scene holds for the age gate, inactive, sets the fields that the
-/// scene sets, and activates them, as the engine loads the scene.
+/// Plays the engine's part in loading the title scene: builds the objects that it holds for the age
+/// gate, inactive, sets the fields that the scene sets, and activates them. The tests build the gate
+/// the same way on other scenes.
 /// </summary>
 public static class TitleScene
 {
-    public static HKAgeGate Build()
+    public static HKAgeGate Build(string level = "titleScreen")
     {
-        Application.LoadLevel("titleScreen");
+        Application.LoadLevel(level);
         var title = Make("TitleScreenCHash", null, false);
         var titleScreen = title.AddComponent<TitleScreenCHash>();
         titleScreen.googleButton = Make("GoogleButton", title);
