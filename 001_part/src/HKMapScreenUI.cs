@@ -118,6 +118,8 @@ public class HKMapScreenUI : MonoBehaviour
 		// load writes into it, as LoadBytesImage indexes it directly.
 		Resources.UnloadUnusedAssets ();
 		mapAssets = new GameObject[5];
+		LoadBytesImage (mapPathFirst, 1024, 2048, backGround[0]);
+		LoadBytesImage (mapPathSecond, 1024, 2048, backGround[1]);
 		
 		// Age gate runs before the section is drawn so the menu layout is settled first.
 		CheckAgeGate ();

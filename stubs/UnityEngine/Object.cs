@@ -236,7 +236,7 @@ namespace UnityEngine
             if (coroutine.lastFrame == Host.FrameCount) return false;
             switch (coroutine.routine.Current)
             {
-                case WaitForSeconds _: return Host.Time + 1e-9 >= coroutine.until;
+                case WaitForSeconds _: return Host.Time + 1e-5 >= coroutine.until;
                 case WWW request: return request.isDone;
                 default: return true;
             }
