@@ -35,6 +35,8 @@ public class HKAppPurchase : MonoBehaviour {
 		// Listen to all events for illustration purposes
 		OpenIABEventManager.billingSupportedEvent += billingSupportedEvent;
 		OpenIABEventManager.billingNotSupportedEvent += billingNotSupportedEvent;
+		OpenIABEventManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
+		OpenIABEventManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
 		OpenIABEventManager.purchaseSucceededEvent += purchaseSucceededEvent;
 		OpenIABEventManager.purchaseFailedEvent += purchaseFailedEvent;
 		OpenIABEventManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
@@ -46,6 +48,8 @@ public class HKAppPurchase : MonoBehaviour {
 		// Remove all event handlers
 		OpenIABEventManager.billingSupportedEvent -= billingSupportedEvent;
 		OpenIABEventManager.billingNotSupportedEvent -= billingNotSupportedEvent;
+		OpenIABEventManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
+		OpenIABEventManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
 		OpenIABEventManager.purchaseSucceededEvent -= purchaseSucceededEvent;
 		OpenIABEventManager.purchaseFailedEvent -= purchaseFailedEvent;
 		OpenIABEventManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
@@ -59,6 +63,7 @@ public class HKAppPurchase : MonoBehaviour {
 		OnePF.OpenIAB.mapSku(SKU, OnePF.OpenIAB_iOS.STORE, SKU);
 		OnePF.OpenIAB.mapSku(SKU, OnePF.OpenIAB_Android.STORE_GOOGLE, SKU);
 		SetIdsForInAppPurchage();
+		StartCoroutine(DelayInqueryInventory());
 	}
 
 	// Update is called once per frame
