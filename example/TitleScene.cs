@@ -53,7 +53,8 @@ public static class TitleScene
         return cell;
     }
 
-    static GameObject Make(string name, GameObject parent, bool active = true)
+    /// <summary>An object of the scene, built under its parent (at the root for null), active or not.</summary>
+    public static GameObject Make(string name, GameObject parent = null, bool active = true)
     {
         var go = new GameObject(name);
         go.SetActive(active);

@@ -33,15 +33,15 @@ public static class MapScene
         foreach (var field in typeof(HKMapScreenUI).GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             if (field.FieldType == typeof(GameObject))
-                field.SetValue(map, Child(field.Name, root));
+                field.SetValue(map, TitleScene.Make(field.Name, root));
             else if (field.FieldType == typeof(GameObject[]))
             {
                 var objects = new GameObject[field.Name == "mapTown" ? 3 : field.Name == "backGround" ? 5 : 10];
-                for (int i = 0; i < objects.Length; i++) objects[i] = Child(field.Name + i, root);
+                for (int i = 0; i < objects.Length; i++) objects[i] = TitleScene.Make(field.Name + i, root);
                 field.SetValue(map, objects);
             }
             else
-                field.SetValue(map, Add(Child(field.Name, root), field.FieldType));
+                field.SetValue(map, Add(TitleScene.Make(field.Name, root), field.FieldType));
         }
         map.cameraPosition.AddComponent<Camera>();
         foreach (var sprited in new[] { map.nextButton, map.backButton, map.mapTown[0], map.mapTown[1], map.mapTown[2] })
@@ -57,13 +57,6 @@ public static class MapScene
         var go = new GameObject(name);
         go.tag = tag;
         return go.AddComponent<Recorder>();
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 
     static Component Add(GameObject go, System.Type type) =>

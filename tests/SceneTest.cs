@@ -32,13 +32,4 @@ public abstract class SceneTest
 
     static void Reset(Type type, string field) =>
         type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-
-    /// <summary>An object of the scene, built inactive under its parent (at the root for null).</summary>
-    protected static GameObject Make(string name, GameObject parent = null, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        if (parent != null) go.transform.SetParent(parent.transform);
-        return go;
-    }
 }

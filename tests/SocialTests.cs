@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Analytics;
 using UnityEngine;
 using Xunit;
+using static TitleScene;
 
 public class SocialTests : SceneTest
 {
