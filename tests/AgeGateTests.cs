@@ -108,7 +108,7 @@ public class AgeGateTests : SceneTest
         Assert.Equal(12, PlayerPrefs.GetInt("Age"));
         Assert.Equal(1, PlayerPrefs.GetInt("AgeGate"));
         Assert.Equal(1, PlayerPrefs.GetInt("Never"));
-        Assert.True(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.True(Shared.isAgeBelow);
         Assert.Contains("Game services sign-in: False", log.ToString());
         Assert.False(gate.clickGoogle.googleButton.activeSelf);
         Assert.False(gate.moreApps.activeSelf);
@@ -126,7 +126,7 @@ public class AgeGateTests : SceneTest
         gate.gameObject.SendMessage("OnClickAccept");
 
         Assert.Equal(13, PlayerPrefs.GetInt("Age"));
-        Assert.False(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.False(Shared.isAgeBelow);
         Assert.True(gate.clickGoogle.googleButton.activeSelf);
         Assert.True(gate.moreApps.activeSelf);
         Assert.Equal(-285.91f, gate.privacyPolicy.transform.position.x);
@@ -139,7 +139,7 @@ public class AgeGateTests : SceneTest
         var gate = TitleScene.Build();
         Assert.False(gate.ageGatePopUp.activeSelf);
         Assert.Contains("Game services sign-in: False", log.ToString());
-        Assert.True(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.True(Shared.isAgeBelow);
         Assert.False(gate.clickGoogle.googleButton.activeSelf);
         Assert.False(gate.moreApps.activeSelf);
         Assert.Equal(1.6f, gate.privacyPolicy.transform.position.x);
@@ -147,18 +147,18 @@ public class AgeGateTests : SceneTest
         Store(20, true);
         gate = TitleScene.Build();
         Assert.False(gate.ageGatePopUp.activeSelf);
-        Assert.False(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.False(Shared.isAgeBelow);
         Assert.True(gate.clickGoogle.googleButton.activeSelf);
 
         Store(12, false);
         gate = TitleScene.Build();
         Assert.True(gate.ageGatePopUp.activeSelf);
-        Assert.True(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.True(Shared.isAgeBelow);
 
         Store(13, false);
         gate = TitleScene.Build();
         Assert.False(gate.ageGatePopUp.activeSelf);
-        Assert.False(Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow);
+        Assert.False(Shared.isAgeBelow);
 
         PlayerPrefs.DeleteAll();
         gate = TitleScene.Build("DeviceChek");
@@ -169,13 +169,12 @@ public class AgeGateTests : SceneTest
     [Fact]
     public void OffTheTitleScreenAcceptResumesTheStoredActionOnlyForThirteenAndOver()
     {
-        var shared = Singleton<HKMonoDevelopSingleton>.Instance;
         var gate = TitleScene.Build("GardenIphone");
         Assert.False(gate.ageGatePopUp.activeSelf);
         var dimming = new GameObject("Dimming") { tag = "SemiTransparentScreen" };
         var resumed = MapScene.Receiver("ContactUs");
-        shared.ageGateObject = resumed.gameObject;
-        shared.ageGateMethod = "OnClickContactUsButtonPressed";
+        Shared.ageGateObject = resumed.gameObject;
+        Shared.ageGateMethod = "OnClickContactUsButtonPressed";
         gate.CallAgeGate();
         gate.gameObject.SendMessage("OnClickDownArrow");
         Assert.Equal(0.8f, gate.contentPanel.GetChild(0).GetComponent<tk2dSprite>().scale.x);
@@ -192,8 +191,8 @@ public class AgeGateTests : SceneTest
         gate = TitleScene.Build("GardenIphone");
         gate.screenUi = MapScene.Build();
         resumed = MapScene.Receiver("ContactUs");
-        shared.ageGateObject = resumed.gameObject;
-        shared.ageGateMethod = "OnClickContactUsButtonPressed";
+        Shared.ageGateObject = resumed.gameObject;
+        Shared.ageGateMethod = "OnClickContactUsButtonPressed";
         gate.CallAgeGate();
         Answer(gate, thisYear - 20, 1);
         gate.gameObject.SendMessage("OnClickAccept");

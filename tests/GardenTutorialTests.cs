@@ -7,10 +7,9 @@ public class GardenTutorialTests : SceneTest
 {
     public GardenTutorialTests() : base("GardenIphone") { }
 
-    static HKMonoDevelopSingleton Shared => Singleton<HKMonoDevelopSingleton>.Instance;
+    static IList Garden(string language) => (IList)((IDictionary)((IDictionary)Shared._LocalizationData[language])["tutorial"])["Garden"];
 
-    static string Text(string language, int index) =>
-        (string)((IList)((IDictionary)((IDictionary)Shared._LocalizationData[language])["tutorial"])["Garden"])[index];
+    static string Text(string language, int index) => (string)Garden(language)[index];
 
     /// <summary>The garden's objects, named as the steps find them, and the tutorial, built inactive, then activated.</summary>
     static HKTutorialGarden Build()
@@ -116,7 +115,7 @@ public class GardenTutorialTests : SceneTest
     public void ThePetKaraokeEditionRenamesTheCharacters()
     {
         var tutorial = Build();
-        ((IList)((IDictionary)((IDictionary)Shared._LocalizationData["EN"])["tutorial"])["Garden"])[2] = "Pick Hello Kitty, My Melody or Hello Kitty";
+        Garden("EN")[2] = "Pick Hello Kitty, My Melody or Hello Kitty";
         Assert.Equal("Pick Hello Kitty, My Melody or Hello Kitty", tutorial.GetTutorialDescription(2));
         Shared.currentGameName = HKMonoDevelopSingleton.GameName.PetKaraoke;
         Assert.Equal("Pick Kitty Star, Melody Bunny or Kitty Star", tutorial.GetTutorialDescription(2));

@@ -8,8 +8,6 @@ public class MapScreenTests : SceneTest
 
     public MapScreenTests() : base("Map") { }
 
-    static HKMonoDevelopSingleton Shared => Singleton<HKMonoDevelopSingleton>.Instance;
-
     static int[] Active(GameObject[] objects) => Enumerable.Range(0, objects.Length).Where(i => objects[i].activeSelf).ToArray();
 
     [Fact]

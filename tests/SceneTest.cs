@@ -30,6 +30,8 @@ public abstract class SceneTest
         Console.SetError(log);
     }
 
+    protected static HKMonoDevelopSingleton Shared => Singleton<HKMonoDevelopSingleton>.Instance;
+
     static void Reset(Type type, string field) =>
         type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 }

@@ -8,8 +8,6 @@ public class SocialTests : SceneTest
 {
     public SocialTests() : base("Map") { }
 
-    static HKMonoDevelopSingleton Shared => Singleton<HKMonoDevelopSingleton>.Instance;
-
     static HKSocial Build()
     {
         var go = Make("Social", null, false);

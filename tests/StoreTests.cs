@@ -15,8 +15,6 @@ public class StoreTests : SceneTest
         Host.Frame();
     }
 
-    static HKMonoDevelopSingleton Shared => Singleton<HKMonoDevelopSingleton>.Instance;
-
     [Fact]
     public void StartStartsBillingAndQueriesTheInventoryTwoSecondsLater()
     {
