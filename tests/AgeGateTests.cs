@@ -22,6 +22,10 @@ public class AgeGateTests : SceneTest
     static void SetThisMonthToJune(HKAgeGate gate) =>
         typeof(HKAgeGate).GetField("currentMonth", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gate, 6);
 
+    /// <summary>The coroutines that the engine runs for the gate: the login is one.</summary>
+    static int Running(HKAgeGate gate) =>
+        ((System.Collections.ICollection)typeof(MonoBehaviour).GetField("coroutines", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gate)).Count;
+
     static void Store(int age, bool ageGate)
     {
         PlayerPrefs.DeleteAll();
@@ -140,6 +144,7 @@ public class AgeGateTests : SceneTest
         Assert.False(gate.ageGatePopUp.activeSelf);
         Assert.Contains("Game services sign-in: False", log.ToString());
         Assert.True(Shared.isAgeBelow);
+        Assert.Equal(0, Running(gate));
         Assert.False(gate.clickGoogle.googleButton.activeSelf);
         Assert.False(gate.moreApps.activeSelf);
         Assert.Equal(1.6f, gate.privacyPolicy.transform.position.x);
@@ -148,6 +153,7 @@ public class AgeGateTests : SceneTest
         gate = TitleScene.Build();
         Assert.False(gate.ageGatePopUp.activeSelf);
         Assert.False(Shared.isAgeBelow);
+        Assert.Equal(1, Running(gate));
         Assert.True(gate.clickGoogle.googleButton.activeSelf);
 
         Store(12, false);

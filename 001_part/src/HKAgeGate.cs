@@ -78,8 +78,8 @@ public class HKAgeGate : MonoBehaviour {
             
 			// Three stored states. With neither key, this is a first launch and the gate opens on
 			// the title screen. With "Never" but AgeGate 0, the stored Age decides. With both set,
-			// which is what OnClickAccept writes, the gate is skipped and login starts. A missing
-			// AgeGate key leaves isAgePopUpOccur at 0.
+			// which is what OnClickAccept writes, the gate is skipped and login starts once the stored
+			// Age has set the under-thirteen flag. A missing AgeGate key leaves isAgePopUpOccur at 0.
 			if (!PlayerPrefs.HasKey ("Never") && isAgePopUpOccur == 0) {
 				firsttime = true;
 				if (Application.loadedLevelName == "titleScreen") {
@@ -104,10 +104,6 @@ public class HKAgeGate : MonoBehaviour {
 			} else if (PlayerPrefs.HasKey("Never")) {
                 Debug.LogError("In never......");
 				firsttime = false;
-				if (Application.loadedLevelName == "titleScreen"){
-					clickGoogle.OnCallGoogle ();
-					GameCenterLogin("0");
-				}
 				int year = PlayerPrefs.GetInt ("Age");
                 Debug.LogError("In Age......"+year);
 				if (year > 12){
@@ -126,6 +122,10 @@ public class HKAgeGate : MonoBehaviour {
                         pos.x=1.6f;
                         privacyPolicy.transform.position = pos;
 					}
+				}
+				if (Application.loadedLevelName == "titleScreen"){
+					clickGoogle.OnCallGoogle ();
+					GameCenterLogin("0");
 				}
 			}
 		}
