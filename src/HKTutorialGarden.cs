@@ -31,19 +31,18 @@ public class HKTutorialGarden : MonoBehaviour {
     public virtual void Awake() {
         
         // If the resource is missing, bindata is null and the next line throws.
-        TextAsset bindata = (TextAsset)Resources.Load(("GameData/HKTutorialData"), typeof(TextAsset));
+        TextAsset bindata = (TextAsset)Resources.Load("GameData/HKTutorialData", typeof(TextAsset));
         _TutorialDetails = bindata.text;
-        _TutorialData = ((IDictionary)(MiniJSONOriginal.Json.Deserialize(_TutorialDetails)));
+        _TutorialData = (IDictionary)Json.Deserialize(_TutorialDetails);
         // The coroutine runs the chosen step right away, up to its first yield, before the
         // position changes below. Only step 1 yields.
         StartCoroutine(StartTutorialGarden());
         Vector3 temp = confirmUiBg.transform.position;
-        float tempY = temp.y = 50;
+        temp.y = 50;
         confirmUiBg.transform.position = temp;
         
-        tempY = -25;
         temp = tutorialMessages.transform.position;
-        tempY = temp.y = -25;
+        temp.y = -25;
         tutorialMessages.transform.position = temp;
     }
     
@@ -55,7 +54,7 @@ public class HKTutorialGarden : MonoBehaviour {
     /// that did not run those earlier steps finds those fields null.
     /// </summary>
     public virtual IEnumerator StartTutorialGarden() {
-        IList mapScreenArray = ((IList)(_TutorialData["Garden"]));
+        IList mapScreenArray = (IList)_TutorialData["Garden"];
         tutorialScreenButton.gameObject.SetActive(true);
         if (HKSingletonClass.GetInstance().tutorialGardenPlayed == 0) {
             message = GetTutorialDescription(0);
@@ -66,9 +65,8 @@ public class HKTutorialGarden : MonoBehaviour {
             
             decorationButton = GameObject.Find("DecorationButton");
             
-            int tempNumber = 45;
             Vector3 temp = decorationButton.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = 45;
             decorationButton.transform.localPosition = temp;
             circleAndHand.SetActive(true);
             circleAndHand.transform.parent = decorationButton.transform;
@@ -82,33 +80,31 @@ public class HKTutorialGarden : MonoBehaviour {
             
             tutorialMessages.Text = message.Replace("\\n", "\n");
             
-            int tempNumber = 91;
             Vector3 temp = decorationButton.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = 91;
             decorationButton.transform.localPosition = temp;
             
             itemsFurnitureScroll_H = GameObject.Find("ItemsFurnitureScroll_H");
             
-            (((tk2dUIScrollableArea)(itemsFurnitureScroll_H.GetComponent(typeof(tk2dUIScrollableArea))))).allowSwipeScrolling = false;
+            itemsFurnitureScroll_H.GetComponent<tk2dUIScrollableArea>().allowSwipeScrolling = false;
             
-            foreach (Component allChildrenFurniture in itemsFurnitureScroll_H.GetComponentsInChildren(typeof(Transform))) {
-                if (((Transform)(allChildrenFurniture)).name == "ChairWooden01") {
-                    buyFurnitureFrame = ((Transform)(allChildrenFurniture)).gameObject;
+            foreach (Transform allChildrenFurniture in itemsFurnitureScroll_H.GetComponentsInChildren(typeof(Transform))) {
+                if (allChildrenFurniture.name == "ChairWooden01") {
+                    buyFurnitureFrame = allChildrenFurniture.gameObject;
                 }
             }
             
-            tempNumber = -40;
             temp = buyFurnitureFrame.transform.localPosition;
-            tempZ = temp.z = tempNumber;
+            temp.z = -40;
             buyFurnitureFrame.transform.localPosition = temp;
             
             Transform circleAndHandNewPos = null;
             // The BuyButton search runs only after this half-second wait. If no child has that
             // name, circleAndHandNewPos stays null and the reparent below throws.
             yield return new WaitForSeconds(0.5f);
-            foreach (Component allChildrenChair in buyFurnitureFrame.GetComponentsInChildren(typeof(Transform))) {
-                if (((Transform)(allChildrenChair)).name == "BuyButton") {
-                    circleAndHandNewPos = ((Transform)(allChildrenChair));
+            foreach (Transform allChildrenChair in buyFurnitureFrame.GetComponentsInChildren(typeof(Transform))) {
+                if (allChildrenChair.name == "BuyButton") {
+                    circleAndHandNewPos = allChildrenChair;
                 }
             }
             // The hand is parented to its target with a local offset of (0, 0, -5), so it follows
@@ -125,11 +121,10 @@ public class HKTutorialGarden : MonoBehaviour {
             tutorialMessages.Text = string.Empty;
             circleAndHand.SetActive(false);
             
-            int tempNumber = 0;
             // This puts the chair frame back at z 0, undoing the -40 from step 1. It relies on
             // buyFurnitureFrame still being set from that step.
             Vector3 temp = buyFurnitureFrame.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = 0;
             buyFurnitureFrame.transform.localPosition = temp;
             // The hand is returned to this object before its previous parent is restored. Later
             // steps then attach it to a new target.
@@ -146,20 +141,19 @@ public class HKTutorialGarden : MonoBehaviour {
             tutorialMessages.Text = message.Replace("\\n", "\n");
             
             GameObject itemSBarScroll_H = GameObject.Find("ItemSBarScroll_H");
-            ((tk2dUIScrollableArea)(itemSBarScroll_H.GetComponent(typeof(tk2dUIScrollableArea)))).allowSwipeScrolling = false;
+            itemSBarScroll_H.GetComponent<tk2dUIScrollableArea>().allowSwipeScrolling = false;
             
-            foreach (Component allChildrenCharacter in itemSBarScroll_H.GetComponentsInChildren(typeof(Transform))) {
+            foreach (Transform allChildrenCharacter in itemSBarScroll_H.GetComponentsInChildren(typeof(Transform))) {
                 // The Content x is set on every run of this step, whatever the bar's previous
                 // scroll position.
-                if (((Transform)(allChildrenCharacter)).name == "Content") {
-                    int contentNumber = -515;
-                    Vector3 contentPos = ((Transform)(allChildrenCharacter)).localPosition;
-                    float tempX = contentPos.x = contentNumber;
-                    ((Transform)(allChildrenCharacter)).localPosition = contentPos;
+                if (allChildrenCharacter.name == "Content") {
+                    Vector3 contentPos = allChildrenCharacter.localPosition;
+                    contentPos.x = -515;
+                    allChildrenCharacter.localPosition = contentPos;
                 }
                 
-                if (((Transform)(allChildrenCharacter)).name == "character") {
-                    charcterFrame = ((Transform)(allChildrenCharacter)).gameObject;
+                if (allChildrenCharacter.name == "character") {
+                    charcterFrame = allChildrenCharacter.gameObject;
                 }
             }
             
@@ -167,19 +161,17 @@ public class HKTutorialGarden : MonoBehaviour {
             circleAndHand.transform.localPosition = new Vector3(0, 0, -5);
             circleAndHand.SetActive(true);
             
-            int tempNumber = -40;
             Vector3 temp = charcterFrame.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = -40;
             charcterFrame.transform.localPosition = temp;
             
             HKSingletonClass.GetInstance().tutorialGardenPlayed = 4;
         }
         else if (HKSingletonClass.GetInstance().tutorialGardenPlayed == 4) {
             
-            int tempNumber = 0;
             // This resets the character frame to z 0, undoing the -40 set in step 3.
             Vector3 temp = charcterFrame.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = 0;
             charcterFrame.transform.localPosition = temp;
             
             
@@ -189,18 +181,16 @@ public class HKTutorialGarden : MonoBehaviour {
             circleAndHand.SetActive(false);
             circleAndHand.transform.parent = this.transform;
             
-            tempNumber = 45;
             temp = itemsFurnitureScroll_H.transform.localPosition;
-            tempZ = temp.z = tempNumber;
+            temp.z = 45;
             itemsFurnitureScroll_H.transform.localPosition = temp;
             
             HKSingletonClass.GetInstance().tutorialGardenPlayed = 5;
         }
         else if (HKSingletonClass.GetInstance().tutorialGardenPlayed == 5) {
             
-            int tempNumber = 86;
             Vector3 temp = itemsFurnitureScroll_H.transform.localPosition;
-            float tempZ = temp.z = tempNumber;
+            temp.z = 86;
             itemsFurnitureScroll_H.transform.localPosition = temp;
             
             message = GetTutorialDescription(4);
@@ -212,10 +202,9 @@ public class HKTutorialGarden : MonoBehaviour {
             circleAndHand.transform.localPosition = new Vector3(0, 0, -5);
             circleAndHand.SetActive(true);
             
-            tempNumber = 42;
             // Unlike the other targets, this changes the world position, not the local position.
             temp = backButton.transform.position;
-            tempZ = temp.z = tempNumber;
+            temp.z = 42;
             backButton.transform.position = temp;
             
             PlayerPrefs.SetInt("TutorialSixPlayed", 1);
@@ -233,64 +222,58 @@ public class HKTutorialGarden : MonoBehaviour {
     public virtual string GetTutorialDescription(int _message) {
         IDictionary dataLibrary = Singleton<HKMonoDevelopSingleton>.Instance._LocalizationData;
         string systemLanguage = Singleton<HKMonoDevelopSingleton>.Instance.systemLanguageIs;
-        IDictionary japaneseData;
-        if (((systemLanguage == "French") 
-                    || (systemLanguage == "FR"))) {
-            japaneseData = (dataLibrary["FR"] as IDictionary);
+        IDictionary languageData;
+        if (systemLanguage == "French" || systemLanguage == "FR") {
+            languageData = dataLibrary["FR"] as IDictionary;
         }
-        else if (((((systemLanguage == "German") 
-                    || (systemLanguage == "GE")) 
-                    || (systemLanguage == "de")) 
-                    || (systemLanguage == "DE"))) {
-            japaneseData = (dataLibrary["GE"] as IDictionary);
+        else if (systemLanguage == "German" ||
+                 systemLanguage == "GE" ||
+                 systemLanguage == "de" ||
+                 systemLanguage == "DE") {
+            languageData = dataLibrary["GE"] as IDictionary;
         }
-        else if (((systemLanguage == "Italiano") 
-                    || (systemLanguage == "IT"))) {
-            japaneseData = (dataLibrary["IT"] as IDictionary);
+        else if (systemLanguage == "Italiano" || systemLanguage == "IT") {
+            languageData = dataLibrary["IT"] as IDictionary;
         }
-        else if (((systemLanguage == "Portuguese") 
-                    || (systemLanguage == "PT"))) {
-            japaneseData = (dataLibrary["PT"] as IDictionary);
+        else if (systemLanguage == "Portuguese" || systemLanguage == "PT") {
+            languageData = dataLibrary["PT"] as IDictionary;
         }
-        else if (((systemLanguage == "Spanish") 
-                    || (systemLanguage == "ES"))) {
-            japaneseData = (dataLibrary["ES"] as IDictionary);
+        else if (systemLanguage == "Spanish" || systemLanguage == "ES") {
+            languageData = dataLibrary["ES"] as IDictionary;
         }
-        else if ((((((systemLanguage == "Japanese") 
-                    || (systemLanguage == "JA")) 
-                    || (systemLanguage == "JP")) 
-                    || (systemLanguage == "ja")) 
-                    || (systemLanguage == "jp"))) {
-            japaneseData = (dataLibrary["JP"] as IDictionary);
+        else if (systemLanguage == "Japanese" ||
+                 systemLanguage == "JA" ||
+                 systemLanguage == "JP" ||
+                 systemLanguage == "ja" ||
+                 systemLanguage == "jp") {
+            languageData = dataLibrary["JP"] as IDictionary;
         }
-        else if (((((systemLanguage == "Korean") 
-                    || (systemLanguage == "KO")) 
-                    || (systemLanguage == "ko"))) ) {
+        else if (systemLanguage == "Korean" || systemLanguage == "KO" || systemLanguage == "ko") {
             // Korean names map to the "KR" key, not to "KO".
-            japaneseData = (dataLibrary["KR"] as IDictionary);
+            languageData = dataLibrary["KR"] as IDictionary;
         }
-        else if ((((((systemLanguage == "TraditionalChinese") 
-                    || (systemLanguage == "TC")) 
-                    || (systemLanguage == "zh-Hant")) 
-                    || (systemLanguage == "ZH-HANT")))) {
-            japaneseData = (dataLibrary["TC"] as IDictionary);
+        else if (systemLanguage == "TraditionalChinese" ||
+                 systemLanguage == "TC" ||
+                 systemLanguage == "zh-Hant" ||
+                 systemLanguage == "ZH-HANT") {
+            languageData = dataLibrary["TC"] as IDictionary;
         }
-        else if ((((((systemLanguage == "Chinese") 
-                    || (systemLanguage == "SC")) 
-                    || (systemLanguage == "zh-Hans")) 
-                    || (systemLanguage == "ZH-HANS")))) {
-            japaneseData = (dataLibrary["SC"] as IDictionary);
+        else if (systemLanguage == "Chinese" ||
+                 systemLanguage == "SC" ||
+                 systemLanguage == "zh-Hans" ||
+                 systemLanguage == "ZH-HANS") {
+            languageData = dataLibrary["SC"] as IDictionary;
         }
         else {
             // Any language name or code not listed above falls back to English.
-            japaneseData = (dataLibrary["EN"] as IDictionary);
+            languageData = dataLibrary["EN"] as IDictionary;
         }
-        IDictionary tempData = (japaneseData["tutorial"] as IDictionary);
-        IList tutorialData = (tempData["Garden"] as IList);
-        string description = ((string)(tutorialData[_message]));
+        IDictionary tutorials = languageData["tutorial"] as IDictionary;
+        IList tutorialData = tutorials["Garden"] as IList;
+        string description = (string)tutorialData[_message];
         string newString = null;
         // Karaoke
-        string[] stringArray = new string[] {"Hello Kitty",
+        string[] characterNames = new string[] {"Hello Kitty",
                 "Cinnamoroll",
                 "My Melody",
                 "Badtz Maru",
@@ -305,14 +288,14 @@ public class HKTutorialGarden : MonoBehaviour {
                 "Chococat"};
         // Names are checked in array order against text that earlier replacements may already have
         // changed. Each name found is replaced everywhere it occurs.
-        if ((Singleton<HKMonoDevelopSingleton>.Instance.currentGameName == HKMonoDevelopSingleton.GameName.PetKaraoke)) {
-            for (int nameIndex = 0; (nameIndex < stringArray.Length); nameIndex++)
+        if (Singleton<HKMonoDevelopSingleton>.Instance.currentGameName == HKMonoDevelopSingleton.GameName.PetKaraoke) {
+            for (int nameIndex = 0; nameIndex < characterNames.Length; nameIndex++)
             {
-                if ((description.Contains(stringArray[nameIndex]) == true))
+                if (description.Contains(characterNames[nameIndex]))
                 {
-                newString = Singleton<HKMonoDevelopSingleton>.Instance.PrettyPetCharacterName(stringArray[nameIndex]);
-                Debug.Log(newString);
-                description = description.Replace(stringArray[nameIndex], newString);
+                    newString = Singleton<HKMonoDevelopSingleton>.Instance.PrettyPetCharacterName(characterNames[nameIndex]);
+                    Debug.Log(newString);
+                    description = description.Replace(characterNames[nameIndex], newString);
                 }
             }
         }

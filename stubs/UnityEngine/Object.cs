@@ -149,7 +149,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         /// <summary>The components of that type on this object and its descendants that are active in the hierarchy.</summary>
         public Component[] GetComponentsInChildren(Type type) =>
@@ -185,7 +184,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
     }
 
     public class Behaviour : Component
