@@ -52,7 +52,7 @@ public class HKAgeGate : MonoBehaviour {
     private float yPos = -325f;
     private bool firsttime = true;
     private Vector3 temp;
-    private int differceYear;
+    private int differenceYear;
     private int differenceMonth;
 
 	void Awake() {
@@ -162,7 +162,7 @@ public class HKAgeGate : MonoBehaviour {
 			// answered.
 			if (ageGatePopUp.activeInHierarchy && Application.loadedLevelName != "titleScreen") {
 				StartCoroutine (ScreenScaleTransform (ageGatePopUp.transform, 0.4f, ageGatePopUp.transform.localScale, Vector3.zero));
-				StartCoroutine (HideAgeGte (0.41f));
+				StartCoroutine (HideAgeGate (0.41f));
                 semitransform.SetActive (false);
 			}
 		}
@@ -216,7 +216,7 @@ public class HKAgeGate : MonoBehaviour {
         // birth month of 7 and years 13 apart, differenceMonth is -4 and the age becomes 12,
         // for the layout below as for what is stored.
         if (differenceMonth < 0){
-            differceYear = differceYear-1;
+            differenceYear = differenceYear-1;
         }
         if (moreApps) {
             Debug.LogError("on 2.....");
@@ -228,7 +228,7 @@ public class HKAgeGate : MonoBehaviour {
             termsCondition.SetActive (false);
         }
 
-        if (differceYear < 13) {
+        if (differenceYear < 13) {
             if (privacyPolicy) {
                 moreApps.SetActive (false);
                 Vector3 pos = privacyPolicy.transform.position;
@@ -251,8 +251,8 @@ public class HKAgeGate : MonoBehaviour {
         if (Application.loadedLevelName == "titleScreen"){
             // Age is saved only on the title screen. On other scenes the pick affects this visit
             // only.
-            PlayerPrefs.SetInt("Age", differceYear);
-            if (differceYear > 12){
+            PlayerPrefs.SetInt("Age", differenceYear);
+            if (differenceYear > 12){
                 Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow = false;
             } else {
                 Singleton<HKMonoDevelopSingleton>.Instance.isAgeBelow = true;
@@ -264,8 +264,8 @@ public class HKAgeGate : MonoBehaviour {
         if (titleScreen != null){
             titleScreen.CheckAgeBelow();
         }
-        if (differceYear > 12){
-            differceYear = 0;
+        if (differenceYear > 12){
+            differenceYear = 0;
             Debug.LogError("In age below......."+Singleton<HKMonoDevelopSingleton>.Instance.ageGateMethod+"......."+Singleton<HKMonoDevelopSingleton>.Instance.ageGateObject);
                 if (screenUi){
                     screenUi.CheckAgeGate();
@@ -299,7 +299,7 @@ public class HKAgeGate : MonoBehaviour {
 		StartCoroutine (ScreenScaleTransform (ageGatePopUp.transform, 0.4f, Vector3.one, Vector3.zero));
 		// Waits 0.41 s, just past the 0.4 s shrink, so the popup is deactivated only after it has
 		// visibly closed.
-		StartCoroutine (HideAgeGte (0.41f));
+		StartCoroutine (HideAgeGate (0.41f));
 		semitransform.SetActive (false);
     }
 
@@ -406,7 +406,7 @@ public class HKAgeGate : MonoBehaviour {
         showYear.Text = selectAge;
         // This is a whole-year difference only; OnClickAccept corrects it by the month. selectAge
         // must hold a year string, because int.Parse throws otherwise.
-        differceYear = dateTime - int.Parse(selectAge);
+        differenceYear = dateTime - int.Parse(selectAge);
         OnClickDownArrow();
     }
 
@@ -461,7 +461,7 @@ public class HKAgeGate : MonoBehaviour {
 		transform.localScale = toPos;
 	}
 
-	IEnumerator HideAgeGte(float time) {
+	IEnumerator HideAgeGate(float time) {
 		yield return new WaitForSeconds (time);
 		ageGatePopUp.SetActive (false);
 	}
