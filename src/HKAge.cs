@@ -18,8 +18,8 @@ public class HKAge : MonoBehaviour {
 	{
 		// int.Parse throws on a value that is not a number, so mnth must hold digits only. Months
 		// under 10 get a leading zero, so "3" shows as "03".
-		int text = int.Parse (mnth);
-		if (text < 10) {
+		int monthNumber = int.Parse (mnth);
+		if (monthNumber < 10) {
 		
 			year.Text = "0" + mnth;
 		

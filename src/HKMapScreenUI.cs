@@ -48,7 +48,7 @@ public class HKMapScreenUI : MonoBehaviour
 	public tk2dUIScrollableArea scrollHorizontal;
 	public GameObject scrollBackButton;
 	public GameObject scroolBackButtonGraphic;
-	private Vector3 tempPosp;
+	private Vector3 contentScrollPosition;
 	private Vector3 tempPosition;
 	// For the map images
 	private List<GameObject> bytesCollectionList = new List<GameObject>();
@@ -444,9 +444,9 @@ public class HKMapScreenUI : MonoBehaviour
 		// Waits before restoring the content scroll and scroll buttons, so they return while the
 		// menu is still closing.
 		yield return new WaitForSeconds (0.2f);
-		tempPosp = contentScroll.transform.localPosition;
-		tempPosp.x = 0f;
-		contentScroll.transform.localPosition = tempPosp;
+		contentScrollPosition = contentScroll.transform.localPosition;
+		contentScrollPosition.x = 0f;
+		contentScroll.transform.localPosition = contentScrollPosition;
 		if (GameObject.FindGameObjectWithTag ("UIIphone5") != null) {
 			obj = GameObject.FindGameObjectWithTag ("UIIphone5");
 			obj.SendMessage ("EnableScrollButton");
